@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HelpUI : MonoBehaviour,IUIManager
+{
+    public HelpUI()
+    {
+    }
+
+    public void Init()
+    {
+
+    }
+    public void Show()
+    {
+        this.transform.gameObject.SetActive(true);
+    }
+
+    public void Hide()
+    {
+        this.transform.gameObject.SetActive(false);
+    }
+
+    public void CloseClick()
+    {
+        Hide();
+    }
+}

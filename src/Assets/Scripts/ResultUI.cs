@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ResultUI : MonoBehaviour,IUIManager
+{
+    [SerializeField]
+    private Button nextBtn;
+
+    public ResultUI()
+    {
+    }
+
+    public void Init()
+    {
+
+    }
+
+    public void Show()
+    {
+        this.transform.gameObject.SetActive(true);
+        var passId = GameData.GetSavePassId(Game.Instance.GameMode);
+        var curPassId = Game.Instance.PassId + 1;
+        if (curPassId<= passId)
+        {
+            this.nextBtn.gameObject.SetActive(true);
+        }
+        else
+        {
+            this.nextBtn.gameObject.SetActive(false);
+        }
+    }
+
+    public void Hide()
+    {
+        this.transform.gameObject.SetActive(false);
+    }
+
+    public void BackClick()
+    {
+        Game.Instance.GotoSelPassUI();
+    }
+
+    public void RefreshClick()
+    {
+        Game.Instance.GotoPlayUI();
+    }
+
+    public void NextClick()
+    {
+        Game.Instance.GotoNextPlayUI();
+    }
+}
