@@ -1,0 +1,6 @@
+public interface IUIManager
+{
+    void Init();
+    void Show();
+    void Hide();
+}
