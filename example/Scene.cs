@@ -134,7 +134,7 @@ public class Scene
             switch (panel)
             {
                 case SelPassUI:
-                    var open = Cells(passes).Select(cell => cell.GetComponent<PassCell>()).Where(cell => cell.IsOpen).Select(cell => cell.PassId).ToList();
+                    var open = OpenPasses();
                     text.AppendLine($"passes 1..{passes.childCount}, open: {open.Min()}..{open.Max()}, scroll {scroll.verticalNormalizedPosition:0.000} (1 top, 0 bottom)");
                     break;
                 case PlayUI:
@@ -150,6 +150,11 @@ public class Scene
             }
         }
         return text.AppendLine("ads: " + ads.information.text).ToString();
+    }
+
+    public List<int> OpenPasses()
+    {
+        return Cells(passes).Select(cell => cell.GetComponent<PassCell>()).Where(cell => cell.IsOpen).Select(cell => cell.PassId).ToList();
     }
 
     private static string Row(Transform grid, int r)

@@ -42,7 +42,7 @@ public class GameTests : IDisposable
         Assert.Null(scene.Do("begin"));
 
         Assert.IsType<SelPassUI>(scene.Top);
-        Assert.Equal(Enumerable.Range(1, 229), OpenPasses(scene));
+        Assert.Equal(Enumerable.Range(1, 229), scene.OpenPasses());
         Assert.InRange(scene.scroll.verticalNormalizedPosition, 0.45f, 0.55f);
         Assert.Equal("OnFullScreenVideoCached", scene.ads.information.text);
     }
@@ -67,7 +67,7 @@ public class GameTests : IDisposable
         var scene = new Scene();
         scene.Do("begin");
 
-        Assert.Equal(new[] { 1 }, OpenPasses(scene));
+        Assert.Equal(new[] { 1 }, scene.OpenPasses());
         Assert.Equal("pass 2 is locked", scene.Do("pass 2"));
         Assert.IsType<SelPassUI>(scene.Top);
     }
@@ -138,7 +138,7 @@ public class GameTests : IDisposable
 
         var restarted = new Scene();
         restarted.Do("begin");
-        Assert.Equal(new[] { 1, 2, 3 }, OpenPasses(restarted));
+        Assert.Equal(new[] { 1, 2, 3 }, restarted.OpenPasses());
     }
 
     [Fact]
@@ -222,12 +222,6 @@ public class GameTests : IDisposable
             Console.SetError(error);
         }
         return log.ToString();
-    }
-
-    private static List<int> OpenPasses(Scene scene)
-    {
-        return Enumerable.Range(0, scene.passes.childCount).Select(i => scene.passes.GetChild(i).GetComponent<PassCell>())
-            .Where(cell => cell.IsOpen).Select(cell => cell.PassId).ToList();
     }
 
     /// <summary>A board as 64 bits, bit r * 8 + c set where the cell is dark.</summary>
