@@ -20,7 +20,6 @@ public class Scene
         [typeof(HelpUI)] = "close",
     };
 
-    public readonly Game game;
     public readonly AdsManager ads;
     /// <summary>The panels, bottom to top: a later one covers the earlier ones.</summary>
     public readonly MonoBehaviour[] panels;
@@ -72,7 +71,7 @@ public class Scene
         Set(resultUI, "nextBtn", next.AddComponent<Button>());
 
         var gameObject = new GameObject("Game");
-        game = gameObject.AddComponent<Game>();
+        var game = gameObject.AddComponent<Game>();
         ads = gameObject.AddComponent<AdsManager>();
         ads.information = Child(gameObject, "Information").AddComponent<Text>();
         Set(game, "mainUI", mainUI);
@@ -160,7 +159,12 @@ public class Scene
     private static string Row(Transform grid, int r)
     {
         return string.Concat(Cells(grid).Skip(r * GlobaleData.col).Take(GlobaleData.col)
-            .Select(cell => cell.GetComponent<Image>().color == Color.black ? '#' : '.'));
+            .Select(cell => IsDark(cell) ? '#' : '.'));
+    }
+
+    public static bool IsDark(Transform cell)
+    {
+        return cell.GetComponent<Image>().color == Color.black;
     }
 
     private static IEnumerable<Transform> Cells(Transform parent)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The game's jobs through the example's scene and commands, as the player gives them.
@@ -230,7 +229,7 @@ public class GameTests : IDisposable
         ulong bits = 0;
         for (int i = 0; i < grid.childCount; i++)
         {
-            if (grid.GetChild(i).GetComponent<Image>().color == Color.black) bits |= 1UL << i;
+            if (Scene.IsDark(grid.GetChild(i))) bits |= 1UL << i;
         }
         return bits;
     }
