@@ -21,10 +21,8 @@ public class BgGrid : MonoBehaviour
         float panelBottom = 200 * scale + panelTop; // 200安全距离
         float demoText = 100;//示例文字占用高度
         float scaleBetWeenBgAndDemoSpace = 100;//背景和示例的间隙
-        int row = 8;
-        int col = 8;
-        cellsArr = new BgGridCell[row, col];
-        cellsArrDemo = new BgGridCell[row, col];
+        cellsArr = new BgGridCell[GlobaleData.row, GlobaleData.col];
+        cellsArrDemo = new BgGridCell[GlobaleData.row, GlobaleData.col];
         int windowWidth = Screen.width;
         int windowHeight = Screen.height;
 
@@ -38,15 +36,15 @@ public class BgGrid : MonoBehaviour
 
         float bgWidth = bgrateall;
         int width = windowWidth;
-        float bgcontentwidth = bgWidth / (1.0f * col);
+        float bgcontentwidth = bgWidth / (1.0f * GlobaleData.col);
         float bgdemowidth = bgrateall * bgrate;
         float bgx = -bgWidth * 0.5f;
         float bgy = (windowHeight * 0.5f) - demoText - bgdemowidth - scaleBetWeenBgAndDemoSpace;
 
         transform.localScale = new Vector3(1 / scale, 1 / scale, 1);
-        for (int r = 0; r < row; r++)
+        for (int r = 0; r < GlobaleData.row; r++)
         {
-            for (int c = 0; c < col; c++)
+            for (int c = 0; c < GlobaleData.col; c++)
             {
                 var cell = GameObject.Instantiate(cellPrefab, transform);
                 cell.SetContenSize(bgcontentwidth);
@@ -62,16 +60,16 @@ public class BgGrid : MonoBehaviour
             }
         }
 
-        float demowidth = bgdemowidth / (1.0f * col);
+        float demowidth = bgdemowidth / (1.0f * GlobaleData.col);
         RectTransform demorans = demoNode.GetComponent<RectTransform>();
         Vector2 demov = new Vector2(0, (windowHeight * 0.5f) - demoText);
         demorans.anchoredPosition = demov;
         float demox = -bgdemowidth * 0.5f;
         float demoy = 0;
 
-        for (int r = 0; r < row; r++)
+        for (int r = 0; r < GlobaleData.row; r++)
         {
-            for (int c = 0; c < col; c++)
+            for (int c = 0; c < GlobaleData.col; c++)
             {
                 var cell = GameObject.Instantiate(cellPrefab, demoNode.transform);
                 cell.SetContenSize(demowidth);
@@ -90,11 +88,9 @@ public class BgGrid : MonoBehaviour
 
     public void Reseat()
     {
-        int row = 8;
-        int col = 8;
-        for (int r = 0; r < row; r++)
+        for (int r = 0; r < GlobaleData.row; r++)
         {
-            for (int c = 0; c < col; c++)
+            for (int c = 0; c < GlobaleData.col; c++)
             {
                 cellsArr[r, c].IsSelected = false;
                 cellsArrDemo[r, c].IsSelected = false;
@@ -112,8 +108,6 @@ public class BgGrid : MonoBehaviour
     {
         int seed = passId * passId + 2 * passId + 100;
         UnityEngine.Random.InitState(seed);
-        int row = 8;
-        int col = 8;
         int curCount = passId;
         if (passId <= 5)
         {
@@ -161,8 +155,8 @@ public class BgGrid : MonoBehaviour
 
         for (int i = 0; i < curCount; i++)
         {
-            int roundRow = UnityEngine.Random.Range(0, row);
-            int roundCol = UnityEngine.Random.Range(0, col);
+            int roundRow = UnityEngine.Random.Range(0, GlobaleData.row);
+            int roundCol = UnityEngine.Random.Range(0, GlobaleData.col);
             var curCell = cellsArrDemo[roundRow, roundCol];
             ClickGrid(curCell, true);
         }
@@ -171,12 +165,10 @@ public class BgGrid : MonoBehaviour
     private void ClickGrid(BgGridCell curCell, bool isDemo)
     {
         curCell.IsSelected = !curCell.IsSelected;
-        int row = 8;
-        int col = 8;
         int roundMinRow = 0;
         int roundMinCol = 0;
-        int roundMaxRow = row - 1;
-        int roundMaxCol = col - 1;
+        int roundMaxRow = GlobaleData.row - 1;
+        int roundMaxCol = GlobaleData.col - 1;
         int curRow = curCell.row;
         int curCol = curCell.col;
 
@@ -187,7 +179,7 @@ public class BgGrid : MonoBehaviour
             new Vector2Int(curRow+1,curCol),
         };
 
-        for (var i = 0; i < 4; i++)
+        for (var i = 0; i < vec2s.Length; i++)
         {
             var vec2 = vec2s[i];
             int r = vec2.x;
@@ -230,11 +222,9 @@ public class BgGrid : MonoBehaviour
 
     private bool IsWin()
     {
-        int row = 8;
-        int col = 8;
-        for (int r = 0; r < row; r++)
+        for (int r = 0; r < GlobaleData.row; r++)
         {
-            for (int c = 0; c < col; c++)
+            for (int c = 0; c < GlobaleData.col; c++)
             {
                 if (cellsArr[r, c].IsSelected != cellsArrDemo[r, c].IsSelected)
                 {
