@@ -20,7 +20,7 @@ public class BgGrid : MonoBehaviour
         float panelTop = 100;
         float panelBottom = 200 * scale + panelTop; // 200安全距离
         float demoText = 100;//示例文字占用高度
-        float scaleBetWeenBgAndDemoSpace = 100;//背景和示例的间隙
+        float spaceBetweenBgAndDemo = 100;//背景和示例的间隙
         cellsArr = new BgGridCell[GlobaleData.row, GlobaleData.col];
         cellsArrDemo = new BgGridCell[GlobaleData.row, GlobaleData.col];
         int windowWidth = Screen.width;
@@ -29,17 +29,15 @@ public class BgGrid : MonoBehaviour
         int bgBorder = 60;
         float bgrate = 0.5f;
 
-        float bgrateall = windowWidth - (2 * bgBorder);
-        float bgallWidth = bgrateall + (bgrateall * bgrate) + demoText + scaleBetWeenBgAndDemoSpace;
-        bgallWidth = Mathf.Min(bgallWidth, windowHeight - panelBottom);
-        bgrateall = (bgallWidth - (demoText + scaleBetWeenBgAndDemoSpace)) / (1 + bgrate);
+        float bgWidth = windowWidth - (2 * bgBorder);
+        float allHeight = bgWidth + (bgWidth * bgrate) + demoText + spaceBetweenBgAndDemo;
+        allHeight = Mathf.Min(allHeight, windowHeight - panelBottom);
+        bgWidth = (allHeight - (demoText + spaceBetweenBgAndDemo)) / (1 + bgrate);
 
-        float bgWidth = bgrateall;
-        int width = windowWidth;
-        float bgcontentwidth = bgWidth / (1.0f * GlobaleData.col);
-        float bgdemowidth = bgrateall * bgrate;
+        float bgCellWidth = bgWidth / GlobaleData.col;
+        float demoWidth = bgWidth * bgrate;
         float bgx = -bgWidth * 0.5f;
-        float bgy = (windowHeight * 0.5f) - demoText - bgdemowidth - scaleBetWeenBgAndDemoSpace;
+        float bgy = (windowHeight * 0.5f) - demoText - demoWidth - spaceBetweenBgAndDemo;
 
         transform.localScale = new Vector3(1 / scale, 1 / scale, 1);
         for (int r = 0; r < GlobaleData.row; r++)
@@ -47,7 +45,7 @@ public class BgGrid : MonoBehaviour
             for (int c = 0; c < GlobaleData.col; c++)
             {
                 var cell = GameObject.Instantiate(cellPrefab, transform);
-                cell.SetContenSize(bgcontentwidth);
+                cell.SetContenSize(bgCellWidth);
                 cell.row = r;
                 cell.col = c;
                 cellsArr[r, c] = cell;
@@ -55,16 +53,16 @@ public class BgGrid : MonoBehaviour
                 cell.bgGrid = this;
                 cell.isCanTouch = true;
                 RectTransform rtrans = cell.GetComponent<RectTransform>();
-                Vector2 v = new Vector2(bgx + (c * bgcontentwidth), bgy - (r * bgcontentwidth));
+                Vector2 v = new Vector2(bgx + (c * bgCellWidth), bgy - (r * bgCellWidth));
                 rtrans.anchoredPosition = v;
             }
         }
 
-        float demowidth = bgdemowidth / (1.0f * GlobaleData.col);
+        float demoCellWidth = demoWidth / GlobaleData.col;
         RectTransform demorans = demoNode.GetComponent<RectTransform>();
         Vector2 demov = new Vector2(0, (windowHeight * 0.5f) - demoText);
         demorans.anchoredPosition = demov;
-        float demox = -bgdemowidth * 0.5f;
+        float demox = -demoWidth * 0.5f;
         float demoy = 0;
 
         for (int r = 0; r < GlobaleData.row; r++)
@@ -72,7 +70,7 @@ public class BgGrid : MonoBehaviour
             for (int c = 0; c < GlobaleData.col; c++)
             {
                 var cell = GameObject.Instantiate(cellPrefab, demoNode.transform);
-                cell.SetContenSize(demowidth);
+                cell.SetContenSize(demoCellWidth);
                 cell.row = r;
                 cell.col = c;
                 cellsArrDemo[r, c] = cell;
@@ -80,7 +78,7 @@ public class BgGrid : MonoBehaviour
                 cell.bgGrid = this;
                 cell.isCanTouch = false;
                 RectTransform rtrans = cell.GetComponent<RectTransform>();
-                Vector2 v = new Vector2(demox + (c * demowidth), demoy - (r * demowidth));
+                Vector2 v = new Vector2(demox + (c * demoCellWidth), demoy - (r * demoCellWidth));
                 rtrans.anchoredPosition = v;
             }
         }
