@@ -153,9 +153,9 @@ public class BgGrid : MonoBehaviour
 
         for (int i = 0; i < curCount; i++)
         {
-            int roundRow = UnityEngine.Random.Range(0, GlobaleData.row);
-            int roundCol = UnityEngine.Random.Range(0, GlobaleData.col);
-            var curCell = cellsArrDemo[roundRow, roundCol];
+            int randomRow = UnityEngine.Random.Range(0, GlobaleData.row);
+            int randomCol = UnityEngine.Random.Range(0, GlobaleData.col);
+            var curCell = cellsArrDemo[randomRow, randomCol];
             ClickGrid(curCell, true);
         }
     }

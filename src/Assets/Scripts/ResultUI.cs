@@ -18,9 +18,9 @@ public class ResultUI : MonoBehaviour,IUIManager
     public void Show()
     {
         this.transform.gameObject.SetActive(true);
-        var passId = GameData.GetSavePassId(Game.Instance.GameMode);
-        var curPassId = Game.Instance.PassId + 1;
-        if (curPassId<= passId)
+        var savePassId = GameData.GetSavePassId(Game.Instance.GameMode);
+        var nextPassId = Game.Instance.PassId + 1;
+        if (nextPassId<= savePassId)
         {
             this.nextBtn.gameObject.SetActive(true);
         }
