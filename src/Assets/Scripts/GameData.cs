@@ -14,9 +14,7 @@ public static class GameData
     /// <returns></returns>
     public static int GetSoundState()
     {
-        int state = 1;
-        state = PlayerPrefs.GetInt(GetSoundKey(), 1);
-        return state;
+        return PlayerPrefs.GetInt(GetSoundKey(), 1);
     }
 
     public static void SetSoundState(int type)
@@ -38,9 +36,7 @@ public static class GameData
 
     public static int GetSavePassId(GameMode mode)
     {
-        int id = 1;
-        id = PlayerPrefs.GetInt(GetDataKey(mode), 1);
-        return id;
+        return PlayerPrefs.GetInt(GetDataKey(mode), 1);
     }
 
     public static bool CompletePoints(GameMode mode,int curPlayPassId)
