@@ -3,10 +3,6 @@ using UnityEngine.UI;
 
 public class HelpUI : MonoBehaviour,IUIManager
 {
-    public HelpUI()
-    {
-    }
-
     public void Init()
     {
 

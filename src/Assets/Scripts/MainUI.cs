@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class MainUI : MonoBehaviour,IUIManager
 {
-    public MainUI()
-    {
-    }
-
     public void Init()
     {
 

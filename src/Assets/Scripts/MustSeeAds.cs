@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class MustSeeAds : MonoBehaviour
 {
-    public MustSeeAds()
-    {
-    }
-
     // Start is called before the first frame update
     void Start()
     {

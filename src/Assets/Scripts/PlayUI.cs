@@ -15,10 +15,6 @@ public class PlayUI : MonoBehaviour,IUIManager
     [SerializeField]
     private Text passIdText;
 
-    public PlayUI()
-    {
-    }
-
     public void Init()
     {
         bgGrid.Init();

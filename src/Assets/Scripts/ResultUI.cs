@@ -6,10 +6,6 @@ public class ResultUI : MonoBehaviour,IUIManager
     [SerializeField]
     private Button nextBtn;
 
-    public ResultUI()
-    {
-    }
-
     public void Init()
     {
 
